@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum eFadeConditions
+{
+    NoFade,
+    FadeInOnly,
+    FadeOutOnly,
+    FadeInAndOut
+}
