@@ -139,6 +139,7 @@ public class Equalizer : MonoBehaviour
 					}
 					mbFinishedLoadingTrack = false;
 					_ScreenManager.LoadScreen("InvalidPopUpItemManager");
+					_ScreenManager.userdata = "InGame";
 				}
 			}));
 		}

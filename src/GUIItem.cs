@@ -14,3 +14,12 @@ public enum eGUI_ITEMS_MANAGER_STATE
     Exiting,
     ExitComplete
 }
+
+/// <summary>
+/// An item of a screen: its kind and how it fades when the screen enters and exits.
+/// </summary>
+public class GUIItem : MonoBehaviour
+{
+	public eGUI_ITEM_TYPE _Type;
+	public eFadeConditions _FadeCondition;
+}

@@ -46,6 +46,10 @@ public class LoadingItemManager : GUIItemsManager
             Time.timeScale = 1f;
             Application.LoadLevel("GameScene");
         }
+        else if (this._screenManager.userdata == "loadMusic")
+        {
+            this._screenManager.LoadScreen("FileBrowser");
+        }
     }
 
     public override void OnExitAnimationCompleted()

@@ -17,7 +17,7 @@ public class PausePopUpItemManager : GUIItemsManager
     {
         // Resuming reverses HudMenuItemManager's pause: back to the HUD, unpause the equalizer,
         // then timeScale 1.
-        this._screenManager.LoadScreen("HudItemManager");
+        this._screenManager.LoadScreen("HudMenuItemManager");
         GameObject.Find("Equalizer").GetComponent<Equalizer>().PauseGame(false);
         Time.timeScale = 1f;
     }
@@ -43,7 +43,7 @@ public class PausePopUpItemManager : GUIItemsManager
                 {
                     base.audio.PlayOneShot(base.audio.clip);
                 }
-                this._screenManager.LoadScreen("HudItemManager");
+                this._screenManager.LoadScreen("HudMenuItemManager");
                 GameObject.Find("Equalizer").GetComponent<Equalizer>().PauseGame(false);
                 Time.timeScale = 1f;
             }
