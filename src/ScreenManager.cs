@@ -39,8 +39,6 @@ public class ScreenManager : MonoBehaviour
 
 		GameObject screen = (GameObject)Instantiate(prefab);
 		screen.name = prefab.name;
-		// The prefab may be kept inactive so that it never runs itself.
-		screen.SetActive(true);
 		mCurrentScreen = screen.GetComponent<GUIItemsManager>();
 	}
 }

@@ -22,23 +22,6 @@ public class OwnTrackTests : GameTest, IDisposable
 		Directory.Delete(mFolder, true);
 	}
 
-	/// <summary>
-	/// A 16-bit mono PCM WAV of a 440 Hz tone.
-	/// </summary>
-	static void WriteTone(string path, int seconds)
-	{
-		const int rate = 8000;
-		using (BinaryWriter w = new BinaryWriter(File.Create(path)))
-		{
-			int bytes = seconds * rate * 2;
-			w.Write("RIFF".ToCharArray()); w.Write(36 + bytes); w.Write("WAVEfmt ".ToCharArray());
-			w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(rate); w.Write(rate * 2); w.Write((short)2); w.Write((short)16);
-			w.Write("data".ToCharArray()); w.Write(bytes);
-			for (int i = 0; i < seconds * rate; i++)
-				w.Write((short)(8000 * Math.Sin(2 * Math.PI * 440 * i / rate)));
-		}
-	}
-
 	[Fact]
 	public void ChosenTrackPlaysInTheGameUnderItsTitle()
 	{
