@@ -73,11 +73,6 @@ namespace UnityEngine
 							found.Add(c);
 			return found.ToArray();
 		}
-
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 
 	public sealed class GameObject : Object

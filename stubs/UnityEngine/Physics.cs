@@ -62,7 +62,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -94,7 +93,6 @@ namespace UnityEngine
 					{
 						hitInfo.collider = c;
 						hitInfo.distance = near;
-						hitInfo.point = origin + dir * near;
 					}
 				}
 			}

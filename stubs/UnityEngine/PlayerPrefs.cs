@@ -46,16 +46,13 @@ namespace UnityEngine
 			S.strings.Remove(key);
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return S.ints.TryGetValue(key, out int v) ? v : defaultValue; }
+		public static int GetInt(string key) { return S.ints.TryGetValue(key, out int v) ? v : 0; }
 		public static void SetInt(string key, int value) { Remove(key); S.ints[key] = value; }
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return S.floats.TryGetValue(key, out float v) ? v : defaultValue; }
+		public static float GetFloat(string key) { return S.floats.TryGetValue(key, out float v) ? v : 0f; }
 		public static void SetFloat(string key, float value) { Remove(key); S.floats[key] = value; }
 
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return S.strings.TryGetValue(key, out string v) ? v : defaultValue; }
+		public static string GetString(string key) { return S.strings.TryGetValue(key, out string v) ? v : ""; }
 		public static void SetString(string key, string value) { Remove(key); S.strings[key] = value; }
 
 		public static bool HasKey(string key)

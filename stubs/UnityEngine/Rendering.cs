@@ -68,13 +68,6 @@ namespace UnityEngine
 			mVectors[propertyName] = vector;
 		}
 
-		public Vector4 GetVector(string propertyName)
-		{
-			Vector4 vector;
-			mVectors.TryGetValue(propertyName, out vector);
-			return vector;
-		}
-
 		public void SetTexture(string propertyName, Texture texture)
 		{
 			if (propertyName == "_MainTex")
@@ -158,12 +151,6 @@ namespace UnityEngine
 			Vector3 centre = transform.position;
 			return new Vector3((position.x - centre.x) / halfWidth / 2f + 0.5f,
 				(position.y - centre.y) / orthographicSize / 2f + 0.5f, position.z - centre.z);
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 viewport = WorldToViewportPoint(position);
-			return new Vector3(viewport.x * Screen.width, viewport.y * Screen.height, viewport.z);
 		}
 	}
 
