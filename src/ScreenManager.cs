@@ -13,8 +13,7 @@ public class ScreenManager : MonoBehaviour
 
 	void Start()
 	{
-		if (_ScreenPrefabs != null && _ScreenPrefabs.Length > 0)
-			LoadScreen(_ScreenPrefabs[0].name);
+		LoadScreen(_ScreenPrefabs[0].name);
 	}
 
 	public void LoadScreen(string pName)
@@ -22,7 +21,7 @@ public class ScreenManager : MonoBehaviour
 		GameObject prefab = null;
 		for (int i = 0; i < _ScreenPrefabs.Length; i++)
 		{
-			if (_ScreenPrefabs[i] != null && _ScreenPrefabs[i].name == pName)
+			if (_ScreenPrefabs[i].name == pName)
 			{
 				prefab = _ScreenPrefabs[i];
 				break;

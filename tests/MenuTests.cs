@@ -201,3 +201,36 @@ public class MenuTests : GameTest
 		Assert.Equal(2, Lines.FindAll(l => l.StartsWith("scene: ")).Count);
 	}
 }
+
+public class ComponentTests : GameTest
+{
+	[Fact]
+	public void EveryComponentRunsInItsSceneWithoutError()
+	{
+		StartMenu();
+		Vector3 ball = Find("Ball").transform.position;
+		Commands.Drag("Ball", -200f, 0f);
+		Assert.True(Find("Ball").rigidbody.velocity.x < 0f);
+		Wait(1f);
+		Assert.True(Find("Ball").transform.position.x < ball.x - 3f);
+		Assert.NotNull(Find("Banner(Clone)"));
+		Assert.True(Find("Splash").renderer.material.color.a < 1f);
+		System.Type[] menu = { typeof(AudioHandler), typeof(BannerManager), typeof(ChangeTexture), typeof(FadeOutWithMaterial),
+			typeof(ObjectTouchInteractionScr), typeof(ParallaxScroll), typeof(ResizePlane), typeof(RotationScr), typeof(ScreenAdjust),
+			typeof(Set3dTextColor), typeof(SharedTextMaterial), typeof(WobbleEffect) };
+		foreach (System.Type type in menu)
+			Assert.NotEmpty(Object.FindObjectsOfType(type));
+		Click("PlayButton");
+		Assert.NotEmpty(Object.FindObjectsOfType(typeof(SelectedBG)));
+		Click("Easy");
+		Wait(4f);
+		System.Type[] game = { typeof(AudioBar), typeof(CameraShake), typeof(ChangeFogColor),
+			typeof(CurveControl), typeof(CurvedControls), typeof(MaterialBatching), typeof(PathManager), typeof(PathComponent),
+			typeof(PlayerJump), typeof(PlayerPower), typeof(SoundEffects), typeof(SpectrumAnalyzer), typeof(CarAnimationScr),
+			typeof(Obstacle), typeof(SM_randomRotation), typeof(Collectables), typeof(RotateScr) };
+		foreach (System.Type type in game)
+			Assert.True(Object.FindObjectsOfType(type).Length > 0, type.Name);
+		Assert.Empty(Object.FindObjectsOfType(typeof(CFX_AutoDestructShuriken)));
+		Assert.DoesNotContain(Lines, l => l.StartsWith("error"));
+	}
+}
