@@ -262,7 +262,7 @@ namespace UnityEngine
 			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (field.IsNotSerialized || typeof(Delegate).IsAssignableFrom(field.FieldType) || t == typeof(Transform))
+					if (field.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(field.FieldType) || t == typeof(Transform))
 						continue;
 					if (engineType || field.IsPublic || field.IsDefined(typeof(SerializeField), false))
 						yield return field;
