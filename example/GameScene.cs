@@ -102,8 +102,7 @@ public static partial class Scenes
 			equalizer._EqualizerBars[i] = bar;
 		}
 		// AudioBar keeps its world place, so it sits in the GUI camera's view.
-		GameObject audioBar = Plain("AudioBar");
-		audioBar.transform.position = new Vector3(GuiX, -4.6f, 2f);
+		GameObject audioBar = Solid("AudioBar", null, GuiX, -4.6f, 2f);
 		equalizer._AudioBar = audioBar.AddComponent<AudioBar>();
 		equalizer._TextObject = title;
 		equalizer._TextObject2 = clock;
@@ -199,13 +198,6 @@ public static partial class Scenes
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.size = new Vector3(2.5f, 4f, 12f);
 		box.isTrigger = true;
-		return go;
-	}
-
-	static GameObject Solid(string name, GameObject parent, float x, float y, float z)
-	{
-		GameObject go = Make(name, parent, x, y, z);
-		go.AddComponent<Renderer>();
 		return go;
 	}
 }

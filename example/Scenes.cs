@@ -44,8 +44,7 @@ public static partial class Scenes
 		for (int i = 0; i < items.Length; i++)
 			trayMenu._TrayItemArray[i] = Button<ChangeTexture>(items[i], tray, -4f + 2f * i, -1f).gameObject;
 
-		GameObject background = Plain("Background");
-		background.transform.position = new Vector3(0f, 0f, 5f);
+		GameObject background = Solid("Background", null, 0f, 0f, 5f);
 		background.AddComponent<ParallaxScroll>();
 		background.AddComponent<ResizePlane>();
 		BannerManager banners = Make("BannerManager", null, 0f, 0f, 0f).AddComponent<BannerManager>();
@@ -54,8 +53,7 @@ public static partial class Scenes
 		banners._BousPrefab = Host.Prefab(() => Plain("BannerBonus"));
 		banners._SharedMaterial = new Material();
 		banners.mbWaitingForStartSignal = false;
-		GameObject disc = Plain("Disc");
-		disc.transform.position = new Vector3(-4f, 3f, 5f);
+		GameObject disc = Solid("Disc", null, -4f, 3f, 5f);
 		disc.AddComponent<RotationScr>()._RotationVector = new Vector3(0f, 0f, 1f);
 		TextMesh title = Title("Title", 3f, "MAIN MENU");
 		title.gameObject.AddComponent<WobbleEffect>();
@@ -64,8 +62,7 @@ public static partial class Scenes
 		shared._FontMaterial = new Material();
 		shared._textArray = new TextMesh[] { title, subtitle };
 		Plain("Splash").AddComponent<FadeOutWithMaterial>()._Duration = 2f;
-		GameObject ball = Plain("Ball");
-		ball.transform.position = new Vector3(3f, -2f, 0f);
+		GameObject ball = Solid("Ball", null, 3f, -2f, 0f);
 		ball.AddComponent<BoxCollider>();
 		ball.AddComponent<Rigidbody>();
 		ball.AddComponent<ObjectTouchInteractionScr>()._JointObjectPrefab = Host.Prefab(() => new GameObject("Joint"));
@@ -92,10 +89,7 @@ public static partial class Scenes
 	{
 		return MakeScreen<DifficultyMenuItemManager>((go, s) =>
 		{
-			GameObject background = Plain("Background");
-			background.transform.parent = go.transform;
-			background.transform.localPosition = new Vector3(0f, 0f, 1f);
-			background.AddComponent<SelectedBG>()._AvailableTextures = new Texture[] { new Texture(), new Texture(), new Texture(), new Texture() };
+			Solid("Background", go, 0f, 0f, 1f).AddComponent<SelectedBG>()._AvailableTextures = new Texture[] { new Texture(), new Texture(), new Texture(), new Texture() };
 			s._TextObject = Text("Tip", go, 0f, 3f, "");
 			string[] levels = { "Easy", "Medium", "Hard", "Extreme" };
 			for (int i = 0; i < levels.Length; i++)
@@ -182,7 +176,12 @@ public static partial class Scenes
 
 	static GameObject Plain(string name)
 	{
-		GameObject go = new GameObject(name);
+		return Solid(name, null, 0f, 0f, 0f);
+	}
+
+	static GameObject Solid(string name, GameObject parent, float x, float y, float z)
+	{
+		GameObject go = Make(name, parent, x, y, z);
 		go.AddComponent<Renderer>();
 		return go;
 	}
