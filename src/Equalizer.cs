@@ -244,6 +244,7 @@ public class Equalizer : MonoBehaviour
 		// The clock shows elapsed time from mfCount, while trackLength only counts down.
 		if (_AudioBar != null && trackLength != 0f && trackLength / trackLengthStart < 1f && _TextObject2 != null)
 		{
+			_AudioBar._Completion = 1f - trackLength / trackLengthStart;
 			string empty = string.Empty;
 			if (mfCount % 60f < 10f)
 			{

@@ -50,8 +50,11 @@ public class GameSceneTests : GameTest
 		Assert.NotEqual(red, RenderSettings.fogColor.r);
 		Assert.NotEqual(Vector2.zero, Find("CurvedWorld").GetComponent<CurvedControls>().Offset);
 		Assert.Equal(2f, Camera.main.GetComponent<CameraScr>().mfCurrentSpeed);
+		float completion = Equalizer._AudioBar._Completion;
+		Assert.True(completion > 0f);
 		Play(60f);
 		Assert.Equal(4f, Camera.main.GetComponent<CameraScr>().mfCurrentSpeed);
+		Assert.True(Equalizer._AudioBar._Completion > completion);
 		foreach (PathComponent section in Object.FindObjectsOfType(typeof(PathComponent)))
 			Assert.True(section.transform.position.z > Camera.main.transform.position.z - 434f);
 	}
