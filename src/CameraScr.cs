@@ -79,9 +79,9 @@ public class CameraScr : MonoBehaviour
 		currentPos = new Vector3(Mathf.Clamp(currentPos.x, -4.5f, 4.5f), currentPos.y, currentPos.z);
 		
 		// The tilt step is accel.x * 2 per 50 fps frame, so a tilt of 0.5 moves 1 unit.
-		if (currentPos.x <= 4.5f)
+		if (accelValue.x >= 0f && currentPos.x <= 4.5f)
 			onRightBy (accelValue.x * mSensitivity, currentPos);
-		else if (currentPos.x >= -4.5f)
+		else if (accelValue.x < 0f && currentPos.x >= -4.5f)
 			onLeftBy (accelValue.x * mSensitivity, currentPos);
 		currentPos = gameObject.transform.position;
 		{
@@ -142,7 +142,7 @@ public class CameraScr : MonoBehaviour
 	void onLeftBy(float moveValue, Vector3 pos)
 	{
 		cameraSideSpeed.x = moveValue;
-		if(pos.x -moveValue < -4.5f)
+		if(pos.x +moveValue < -4.5f)
 			cameraSideSpeed.x = -4.5f - pos.x;
 		
 		

@@ -49,11 +49,12 @@ public class CarScript : MonoBehaviour {
 	}
 	
 	void createCarOfType(int pType) {
-		// Only type 0 is ever built; any other stored type leaves _carObject null.
-		if(pType == 0) {
-			_carObject = Instantiate(_CarPrefabs[pType], new Vector3(0,1,0), _CarPrefabs[pType].transform.rotation) as GameObject;
-			_carObject.transform.parent = transform;
+		// A stored type with no prefab builds the default car, type 0.
+		if(pType < 0 || pType >= _CarPrefabs.Length) {
+			pType = 0;
 		}
+		_carObject = Instantiate(_CarPrefabs[pType], new Vector3(0,1,0), _CarPrefabs[pType].transform.rotation) as GameObject;
+		_carObject.transform.parent = transform;
 	}
 	
 	void Update () {

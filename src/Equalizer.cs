@@ -273,9 +273,9 @@ public class Equalizer : MonoBehaviour
 				Camera.mainCamera.GetComponent<CameraScr>().mfCurrentSpeed = 7f;
 			}
 		}
-		// Game over fires once, when lives reach zero or life progress runs out; it stops spawning
-		// and opens the results screen.
-		if ((_CameraScr._carScr._iLife == 0 || _CameraScr._carScr._LifeProgress._dummyCompletion <= 0f) && !mbGameOver)
+		// Game over fires once, when lives reach zero, life progress runs out or the run's time is
+		// up; it stops spawning and opens the results screen.
+		if ((_CameraScr._carScr._iLife == 0 || _CameraScr._carScr._LifeProgress._dummyCompletion <= 0f || trackLength <= 0f) && !mbGameOver)
 		{
 			mbGameOver = true;
 			mbPause = true;

@@ -41,9 +41,9 @@ public class EqualizerBar : MonoBehaviour
 			return;
 		}
 		float num2 = mfVolumeWindow / (float)_EqualizerUnits.Length;
-		// The index counts from the top of the window: example 4 units over 0 to 1, level 0.6
-		// gives (1 - 0.6) / 0.25 = 1, so units 0 and 1 are shown; a louder band shows fewer units.
-		int num3 = (int)((mfVolumeWindow - num) / num2);
+		// The index counts from the bottom of the window: example 4 units over 0 to 1, level 0.6
+		// gives 0.6 / 0.25 = 2, so units 0 to 2 are shown; a louder band shows more units.
+		int num3 = (int)(num / num2);
 		setEqualizerLevel(num3);
 	}
 	

@@ -96,7 +96,7 @@ public class ObjectTouchInteractionScr : MonoBehaviour
 					return;
 
 				if(mbIsLimitedTouchDuration)
-					StartCoroutine(PlayerRelease());
+					StartCoroutine("PlayerRelease");
 
 				mbMouseActive = true;
 				
@@ -257,7 +257,7 @@ public class ObjectTouchInteractionScr : MonoBehaviour
 							continue;
 						
 						if(mbIsLimitedTouchDuration)
-							StartCoroutine(PlayerRelease());
+							StartCoroutine("PlayerRelease");
 						
 						
 						mbMouseActive = true;

@@ -41,9 +41,8 @@ public class SpectrumAnalyzer : MonoBehaviour {
         float[] freq = new float[arrLength];
         this.GetComponent<AudioSource>().GetSpectrumData(freq, 0, FFTWindow.BlackmanHarris);
 
-        // Reads freq[i - 1], so bins 0..125 are used; the fourth band sums 30 bins but is still
-        // divided by 32.
-        for (int i = 1; i < arrLength - 1; ++i)
+        // Reads freq[i - 1], so bins 0..127 are used, 32 to each band.
+        for (int i = 1; i <= arrLength; ++i)
         {
             float fdata;
             // A bin of exactly 0 gives -Infinity, which becomes Infinity after Abs.

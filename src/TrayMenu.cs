@@ -152,10 +152,11 @@ public class TrayMenu : MonoBehaviour
 		{
 			mvecMouseCurrentPosition = Input.mousePosition;				//Finding new position
 			mThrowDirection = mvecMouseCurrentPosition - mvecMousePreviousPosition; 	//Finding direction between the two positions to simulate realistic rotation	
+			mThrowDirection *= _Sensitivity;							//Basic sensitivity to adjust rotation
 			if (Vector3.Magnitude(mThrowDirection) > 0)			//Choose rotation magnitude when the tray is idle
 			{
-				// The y spin keeps the last non-zero mouse step times 0.2 times rotationSpeed and
-				// is negated; with a step of 10 px and a speed of 0.1, the spin is -0.2 degrees
+				// The y spin keeps the last non-zero scaled mouse step times 0.2 times rotationSpeed
+				// and is negated; with a step of 10 px and a speed of 0.1, the spin is -0.2 degrees
 				// per frame.
 				restRotation = mThrowDirection*0.2f;		//setting the rest rotation
 				restRotation *= rotationSpeed;				//Friction
@@ -171,7 +172,6 @@ public class TrayMenu : MonoBehaviour
 			mrotAddedRotation.y -= mLeftRightRotate;
 			//Apply the rotation
 			gameObject.transform.localEulerAngles = mrotCurrentInitialRotation + mrotAddedRotation;
-			mThrowDirection *= _Sensitivity;							//Basic sensitivity to adjust rotation
 			mvecMousePreviousPosition = mvecMouseCurrentPosition;		//Update new rotation
 		}
 		//Simulate realistic rotation
@@ -208,7 +208,7 @@ public class TrayMenu : MonoBehaviour
 		}
 		else
 		{
-			animationTime = (mod - _RotationAngle/2) / 20.0f;
+			animationTime = (_RotationAngle - mod) / 20.0f;
 			finalRotation = (int)((factor + 1) * _RotationAngle);
 		}
 		

@@ -39,7 +39,9 @@ public class GameSceneTests : GameTest
 	[Fact]
 	public void TrackPlaysAndTheWorldMovesOn()
 	{
+		PlayerPrefs.SetInt("CarSelected", 1);
 		StartGame();
+		Assert.NotNull(Find("CarModel(Clone)"));
 		Assert.Equal("Default Track", Equalizer.GetSongName());
 		Assert.True(Equalizer.audio.isPlaying);
 		Assert.True(Equalizer.audio.loop);
@@ -57,6 +59,10 @@ public class GameSceneTests : GameTest
 		Assert.True(Equalizer._AudioBar._Completion > completion);
 		foreach (PathComponent section in Object.FindObjectsOfType(typeof(PathComponent)))
 			Assert.True(section.transform.position.z > Camera.main.transform.position.z - 434f);
+		Assert.Null(Screen<CompletePopUpItemManager>());
+		Play(28f);
+		Assert.NotNull(Screen<CompletePopUpItemManager>());
+		Assert.DoesNotContain(Lines, l => l.StartsWith("error"));
 	}
 
 	[Fact]
@@ -312,18 +318,18 @@ public class GameSceneTests : GameTest
 	}
 
 	[Fact]
-	public void EqualizerBarShowsFewerUnitsForALouderBand()
+	public void EqualizerBarShowsMoreUnitsForALouderBand()
 	{
 		StartGame();
 		EqualizerBar bar = Find("Bar1").GetComponent<EqualizerBar>();
 		bar.setVolumeLevel(0.6f);
-		Assert.True(bar._EqualizerUnits[1].activeSelf);
-		Assert.False(bar._EqualizerUnits[2].activeSelf);
+		Assert.True(bar._EqualizerUnits[2].activeSelf);
+		Assert.False(bar._EqualizerUnits[3].activeSelf);
 		bar.setVolumeLevel(-1f);
-		Assert.True(bar._EqualizerUnits[3].activeSelf);
-		bar.setVolumeLevel(5f);
 		Assert.True(bar._EqualizerUnits[0].activeSelf);
 		Assert.False(bar._EqualizerUnits[1].activeSelf);
+		bar.setVolumeLevel(5f);
+		Assert.True(bar._EqualizerUnits[3].activeSelf);
 	}
 
 	[Fact]

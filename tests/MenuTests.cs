@@ -233,4 +233,23 @@ public class ComponentTests : GameTest
 		Assert.Empty(Object.FindObjectsOfType(typeof(CFX_AutoDestructShuriken)));
 		Assert.DoesNotContain(Lines, l => l.StartsWith("error"));
 	}
+
+	[Fact]
+	public void TimedDragIsEndedByItsOwnTimerOnly()
+	{
+		StartMenu();
+		ObjectTouchInteractionScr ball = Find("Ball").GetComponent<ObjectTouchInteractionScr>();
+		ball.mbIsLimitedTouchDuration = true;
+		ball.mfLimitedTouchDuration = 1f;
+		Commands.Click("Ball");
+		Wait(0.5f);
+		Host.PressMouse(true);
+		Host.Step();
+		FixedJoint joint = Find("Mouse Joint Connector").GetComponent<FixedJoint>();
+		Assert.NotNull(joint.connectedBody);
+		Wait(0.7f);
+		Assert.NotNull(joint.connectedBody);
+		Wait(0.5f);
+		Assert.Null(joint.connectedBody);
+	}
 }
