@@ -30,21 +30,21 @@ public class EqualizerBar : MonoBehaviour
 	public void setVolumeLevel(float pVolumeLevel)
 	{
 		_VolumeLevel = pVolumeLevel;
-		float num = _VolumeLevel - _VolumeCutoffs.x;
-		if (num < 0f) {
-			num = 0f;
+		float levelInWindow = _VolumeLevel - _VolumeCutoffs.x;
+		if (levelInWindow < 0f) {
+			levelInWindow = 0f;
 		}
-		if (num > mfVolumeWindow) {
-			num = mfVolumeWindow;
+		if (levelInWindow > mfVolumeWindow) {
+			levelInWindow = mfVolumeWindow;
 		}
 		if (_EqualizerUnits.Length == 0) {
 			return;
 		}
-		float num2 = mfVolumeWindow / (float)_EqualizerUnits.Length;
+		float unitHeight = mfVolumeWindow / _EqualizerUnits.Length;
 		// The index counts from the bottom of the window: example 4 units over 0 to 1, level 0.6
 		// gives 0.6 / 0.25 = 2, so units 0 to 2 are shown; a louder band shows more units.
-		int num3 = (int)(num / num2);
-		setEqualizerLevel(num3);
+		int topUnit = (int)(levelInWindow / unitHeight);
+		setEqualizerLevel(topUnit);
 	}
 	
 	private void setEqualizerLevel(int plevel)
