@@ -245,12 +245,12 @@ public class Equalizer : MonoBehaviour
 		if (_AudioBar != null && trackLength != 0f && trackLength / trackLengthStart < 1f && _TextObject2 != null)
 		{
 			_AudioBar._Completion = 1f - trackLength / trackLengthStart;
-			string empty = string.Empty;
+			string secondsPad = string.Empty;
 			if (mfCount % 60f < 10f)
 			{
-				empty = "0";
+				secondsPad = "0";
 			}
-			_TextObject2.GetComponent<TextMesh>().text = (int)(mfCount / 60f) + ":" + empty + (int)(mfCount % 60f);
+			_TextObject2.GetComponent<TextMesh>().text = (int)(mfCount / 60f) + ":" + secondsPad + (int)(mfCount % 60f);
 			// Camera speed steps up each minute: 2, 4, 5, 6, then 7 from minute four on.
 			if ((int)mfCount / 60 == 0)
 			{
@@ -284,14 +284,14 @@ public class Equalizer : MonoBehaviour
 		}
 		if (mbGameOver && base.audio.isPlaying && base.audio.volume > 0f)
 		{
-			float num = base.audio.volume;
+			float volume = base.audio.volume;
 			// Fades the music to silence over about 3 s.
-			num -= Time.deltaTime / 3f;
-			if (num < 0f)
+			volume -= Time.deltaTime / 3f;
+			if (volume < 0f)
 			{
-				num = 0f;
+				volume = 0f;
 			}
-			base.audio.volume = num;
+			base.audio.volume = volume;
 		}
 		if (mbObstaclesBegin)
 		{
@@ -318,26 +318,25 @@ public class Equalizer : MonoBehaviour
 		mfCount += mfAntiPauseValue;
 	}
 	
-	public void PauseGame(bool pBoolState)
+	public void PauseGame(bool pPause)
 	{
-		mbPause = pBoolState;
-		if (pBoolState) {
+		mbPause = pPause;
+		if (pPause) {
 			base.GetComponent<AudioSource>().Pause();
 		} else {
 			base.GetComponent<AudioSource>().Play();
 		}
 
-        GameObject Car = GameObject.Find("Car");
-        if (Car)
+        GameObject car = GameObject.Find("Car");
+        if (car)
         {
-            Car.GetComponent<CarScript>().onPause(pBoolState);
+            car.GetComponent<CarScript>().onPause(pPause);
         }
 	}
 	
 	public string GetSongName()
 	{
-		string text = _TextObject.GetComponent<TextMesh>().text;
-		return text;
+		return _TextObject.GetComponent<TextMesh>().text;
 	}
 	
 	/// <summary>
@@ -354,12 +353,12 @@ public class Equalizer : MonoBehaviour
 		}
 		if (_TextObject2 != null)
 		{
-			string empty = string.Empty;
+			string secondsPad = string.Empty;
 			if (trackLength % 60f < 10f)
 			{
-				empty = "0";
+				secondsPad = "0";
 			}
-			_TextObject2.GetComponent<TextMesh>().text = (int)(trackLength / 60f) + ":" + empty + (int)(trackLength % 60f);
+			_TextObject2.GetComponent<TextMesh>().text = (int)(trackLength / 60f) + ":" + secondsPad + (int)(trackLength % 60f);
 		}
 		if (_TextObject != null)
 		{
