@@ -167,9 +167,9 @@ public class TrayMenu : MonoBehaviour
         
 			// While dragging, the angle is rebuilt from the start angle plus the total drag, so no
 			// drift builds up.
-			float mLeftRightRotate =  mThrowDirection.x * motionAxis.x * 0.3f;//Incremental rotation speed in y axis
+			float leftRightRotate =  mThrowDirection.x * motionAxis.x * 0.3f;//Incremental rotation speed in y axis
 			//Update the addition of rotation
-			mrotAddedRotation.y -= mLeftRightRotate;
+			mrotAddedRotation.y -= leftRightRotate;
 			//Apply the rotation
 			gameObject.transform.localEulerAngles = mrotCurrentInitialRotation + mrotAddedRotation;
 			mvecMousePreviousPosition = mvecMouseCurrentPosition;		//Update new rotation
@@ -192,11 +192,11 @@ public class TrayMenu : MonoBehaviour
 	void settleToNearestAngle()
 	{
 		//FInd the number of tracks rotated
-		int x = (int) gameObject.transform.localEulerAngles.y;
+		int angle = (int) gameObject.transform.localEulerAngles.y;
 		// The angle is truncated to an int. For example, 100 with a slot of 72 gives mod 28 and
 		// factor 1.
-		int mod = x % (int) _RotationAngle;
-		int factor = (int) (x / _RotationAngle);
+		int mod = angle % (int) _RotationAngle;
+		int factor = (int) (angle / _RotationAngle);
 		float animationTime = 1.0f;
 		int finalRotation = 0;
 		// Below half a slot it rolls back to factor * angle; otherwise it goes forward to the next
