@@ -79,18 +79,18 @@ public class ObstacleManager : MonoBehaviour
 			return;
 		}
 		// Range(0, 11) includes pattern 10 here.
-		int num = UnityEngine.Random.Range(0, 11);
-		int num2 = UnityEngine.Random.Range(0, 2);
-		int num3 = UnityEngine.Random.Range(0, 2);
+		int pattern = UnityEngine.Random.Range(0, 11);
+		int horizontalRoll = UnityEngine.Random.Range(0, 2);
+		int verticalRoll = UnityEngine.Random.Range(0, 2);
 		bool reversedHorizontal = false;
 		bool reversedVertical = false;
-		if (num2 > 0) {
+		if (horizontalRoll > 0) {
 			reversedHorizontal = true;
 		}
-		if (num3 > 0) {
+		if (verticalRoll > 0) {
 			reversedVertical = true;
 		}
-		switch (num) {
+		switch (pattern) {
 		case 0:
 			// The last argument is the difficulty a part needs to be an obstacle; parts needing 3
 			// are always bonuses.
@@ -158,15 +158,15 @@ public class ObstacleManager : MonoBehaviour
 			if (reversedHorizontal) {
 				lane = 2 - lane;
 			}
-			int num = 1;
+			int direction = 1;
 			if (reversedVertical) {
-				num = -1;
+				direction = -1;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(_ObstaclePrefab, new Vector3(3.5f * (float)(lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 1f, 300f + offset * (float)num), Quaternion.identity) as GameObject;
+			GameObject obstacle = UnityEngine.Object.Instantiate(_ObstaclePrefab, new Vector3(3.5f * (lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 1f, 300f + offset * direction), Quaternion.identity) as GameObject;
 			if (_ObstacleArray[miIndex] != null) {
 				UnityEngine.Object.Destroy(_ObstacleArray[miIndex]);
 			}
-			_ObstacleArray[miIndex] = gameObject;
+			_ObstacleArray[miIndex] = obstacle;
 			miIndex++;
 			// Marks the buffer full once every slot has held an object.
 			if (miIndex >= 30 && !arrayFilled) {
@@ -183,15 +183,15 @@ public class ObstacleManager : MonoBehaviour
 		if (reversedHorizontal) {
 			lane = 2 - lane;
 		}
-		int num = 1;
+		int direction = 1;
 		if (reversedVertical) {
-			num = -1;
+			direction = -1;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(_BousPrefab, new Vector3(3.5f * (float)(lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 1f, 300f + offset * (float)num), Quaternion.identity) as GameObject;
+		GameObject bonus = UnityEngine.Object.Instantiate(_BousPrefab, new Vector3(3.5f * (lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 1f, 300f + offset * direction), Quaternion.identity) as GameObject;
 		if (_ObstacleArray[miIndex] != null) {
 			UnityEngine.Object.Destroy(_ObstacleArray[miIndex]);
 		}
-		_ObstacleArray[miIndex] = gameObject;
+		_ObstacleArray[miIndex] = bonus;
 		miIndex++;
 		if (miIndex >= 30 && !arrayFilled) {
 			arrayFilled = true;
@@ -204,15 +204,15 @@ public class ObstacleManager : MonoBehaviour
 		if (reversedHorizontal) {
 			lane = 2 - lane;
 		}
-		int num = 1;
+		int direction = 1;
 		if (reversedVertical) {
-			num = -1;
+			direction = -1;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(_ShieldPrefab, new Vector3(3.5f * (float)(lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 1f, 300f + offset * (float)num), Quaternion.identity) as GameObject;
+		GameObject shield = UnityEngine.Object.Instantiate(_ShieldPrefab, new Vector3(3.5f * (lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 1f, 300f + offset * direction), Quaternion.identity) as GameObject;
 		if (_ObstacleArray[miIndex] != null) {
 			UnityEngine.Object.Destroy(_ObstacleArray[miIndex]);
 		}
-		_ObstacleArray[miIndex] = gameObject;
+		_ObstacleArray[miIndex] = shield;
 		miIndex++;
 		miIndex %= 30;
 	}
@@ -222,13 +222,13 @@ public class ObstacleManager : MonoBehaviour
 	/// </summary>
 	public void ValuesFromBeats(float[] volumeArray)
 	{
-		float num = 0f;
+		float volumeSum = 0f;
 		for (int i = 0; i < volumeArray.Length; i++) {
-			num += volumeArray[i];
+			volumeSum += volumeArray[i];
 		}
 		if (mfMeanVolumeLevel > 0f) {
-			float num2 = Mathf.Abs(mfMeanVolumeLevel - num);
-			mfMeanVolumeDiff = (mfMeanVolumeDiff + num2) / 2f;
+			float volumeChange = Mathf.Abs(mfMeanVolumeLevel - volumeSum);
+			mfMeanVolumeDiff = (mfMeanVolumeDiff + volumeChange) / 2f;
 			if (mfMeanVolumeDiff > 0f && mfMeanVolumeDiff * 10f <= 1.2f) {
 				mfRequiredCount = 2f - mfMeanVolumeDiff * 10f;
 			} else if (mfMeanVolumeDiff > 0f && mfMeanVolumeDiff * 2f <= 1.2f) {
@@ -237,6 +237,6 @@ public class ObstacleManager : MonoBehaviour
 				this.mfRequiredCount = 1f;
 			}
 		}
-		mfMeanVolumeLevel = (num + mfMeanVolumeLevel) / 2f;
+		mfMeanVolumeLevel = (volumeSum + mfMeanVolumeLevel) / 2f;
 	}
 }
