@@ -66,21 +66,21 @@ public class BannerManager : MonoBehaviour
 	private void CreateObstacle()
 	{
 		// Range(0, 10) excludes 10, so pattern 10 below is never chosen here.
-		int num = UnityEngine.Random.Range(0, 10);
-		int num2 = UnityEngine.Random.Range(0, 2);
-		int num3 = UnityEngine.Random.Range(0, 2);
+		int pattern = UnityEngine.Random.Range(0, 10);
+		int horizontalRoll = UnityEngine.Random.Range(0, 2);
+		int verticalRoll = UnityEngine.Random.Range(0, 2);
 		bool reversedHorizontal = false;
 		bool reversedVertical = false;
 		// Each pattern can be mirrored across lanes and along the track, giving four variants.
-		if (num2 > 0) {
+		if (horizontalRoll > 0) {
 			reversedHorizontal = true;
 		}
-		if (num3 > 0) {
+		if (verticalRoll > 0) {
 			reversedVertical = true;
 		}
 		// Lanes are 0 to 2 and offsets are along the track, relative to the 300-unit spawn
 		// distance.
-		switch (num) {
+		switch (pattern) {
 		case 0:
 			createObstacleInLane(0, 20f, reversedHorizontal, reversedVertical);
 			createObstacleInLane(2, -20f, reversedHorizontal, reversedVertical);
@@ -150,18 +150,18 @@ public class BannerManager : MonoBehaviour
 			// Mirrors lane 0 and 2 while lane 1 stays in place.
 			lane = 2 - lane;
 		}
-		int num = 1;
+		int direction = 1;
 		if (reversedVertical) {
-			num = -1;
+			direction = -1;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(_ObstaclePrefab, new Vector3(3.5f * (float)(lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 0.6f, 300f + offset * (float)num), Quaternion.identity) as GameObject;
-		gameObject.renderer.sharedMaterial = _SharedMaterial;
+		GameObject obstacle = UnityEngine.Object.Instantiate(_ObstaclePrefab, new Vector3(3.5f * (lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 0.6f, 300f + offset * direction), Quaternion.identity) as GameObject;
+		obstacle.renderer.sharedMaterial = _SharedMaterial;
 		// Reusing a slot destroys whatever the slot still holds, even if it is still ahead of the
 		// car.
 		if (_ObstacleArray[miIndex] != null) {
 			UnityEngine.Object.Destroy(_ObstacleArray[miIndex]);
 		}
-		_ObstacleArray[miIndex] = gameObject;
+		_ObstacleArray[miIndex] = obstacle;
 		miIndex++;
 		miIndex %= 30;
 	}
@@ -171,16 +171,16 @@ public class BannerManager : MonoBehaviour
 		if (reversedHorizontal) {
 			lane = 2 - lane;
 		}
-		int num = 1;
+		int direction = 1;
 		if (reversedVertical) {
-			num = -1;
+			direction = -1;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(_BousPrefab, new Vector3(3.5f * (float)(lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 0.6f, 300f + offset * (float)num), Quaternion.identity) as GameObject;
-		gameObject.renderer.sharedMaterial = _SharedMaterial;
+		GameObject bonus = UnityEngine.Object.Instantiate(_BousPrefab, new Vector3(3.5f * (lane - 1), 0f, _TargetGameObject.transform.position.z) + new Vector3(0f, 0.6f, 300f + offset * direction), Quaternion.identity) as GameObject;
+		bonus.renderer.sharedMaterial = _SharedMaterial;
 		if (_ObstacleArray[miIndex] != null) {
 			UnityEngine.Object.Destroy(_ObstacleArray[miIndex]);
 		}
-		_ObstacleArray[miIndex] = gameObject;
+		_ObstacleArray[miIndex] = bonus;
 		miIndex++;
 		miIndex %= 30;
 	}
@@ -191,15 +191,15 @@ public class BannerManager : MonoBehaviour
 	/// </summary>
 	public void ValuesFromBeats(float[] volumeArray)
 	{
-		float num = 0f;
+		float volumeSum = 0f;
 		for (int i = 0; i < volumeArray.Length; i++) {
-			num += volumeArray[i];
+			volumeSum += volumeArray[i];
 		}
 		// Skipped on the first call, while the level average is still zero, so no change is
 		// measured against nothing.
 		if (mfMeanVolumeLevel > 0f) {
-			float num2 = Mathf.Abs(mfMeanVolumeLevel - num);
-			mfMeanVolumeDiff = (mfMeanVolumeDiff + num2) / 2f;
+			float volumeChange = Mathf.Abs(mfMeanVolumeLevel - volumeSum);
+			mfMeanVolumeDiff = (mfMeanVolumeDiff + volumeChange) / 2f;
 			// Example: an average change of 0.05 gives 2 - 0.5 = 1.5 s; 0.3 falls to the second
 			// branch, giving 2 - 0.6 = 1.4 s.
 			if (mfMeanVolumeDiff > 0f && mfMeanVolumeDiff * 10f <= 1.2f) {
@@ -209,6 +209,6 @@ public class BannerManager : MonoBehaviour
 			}
 		}
 		// Halving each call weights recent samples most: each older sample counts half as much.
-		mfMeanVolumeLevel = (num + mfMeanVolumeLevel) / 2f;
+		mfMeanVolumeLevel = (volumeSum + mfMeanVolumeLevel) / 2f;
 	}
 }
