@@ -31,11 +31,11 @@ public class PathManager : MonoBehaviour
 		Vector3 pos = new Vector3(0f, 0f, 0f);
 		// Always builds three sections, so _AllowedTrackSections must be at least 3.
 		for (int i = 0; i < 3; i++) {
-			int num = UnityEngine.Random.Range(0, _PathPrefabArray.Length);
+			int roadType = UnityEngine.Random.Range(0, _PathPrefabArray.Length);
 			if (_Debug) {
-				num = debugRoadType;
+				roadType = debugRoadType;
 			}
-			_PathArray[i] = (UnityEngine.Object.Instantiate(_PathPrefabArray[num], pos, _PathPrefabArray[num].transform.rotation) as GameObject);
+			_PathArray[i] = (UnityEngine.Object.Instantiate(_PathPrefabArray[roadType], pos, _PathPrefabArray[roadType].transform.rotation) as GameObject);
 
 			MaterialBatching matbatch = _PathArray[i].GetComponent<MaterialBatching>();
 
@@ -51,26 +51,26 @@ public class PathManager : MonoBehaviour
 	private void Update()
 	{
 		// Section index from depth: with size 434, z = 900 gives index 2.
-		int num = (int)(_TargetGameObject.transform.position.z / _PathObjectSize);
-		if (num != miTargetPositionIndex) {
-			int num2 = UnityEngine.Random.Range(0, _PathPrefabArray.Length);
+		int sectionIndex = (int)(_TargetGameObject.transform.position.z / _PathObjectSize);
+		if (sectionIndex != miTargetPositionIndex) {
+			int roadType = UnityEngine.Random.Range(0, _PathPrefabArray.Length);
 			if (_Debug) {
-				num2 = debugRoadType;
+				roadType = debugRoadType;
 			}
-			miTargetPositionIndex = num;
+			miTargetPositionIndex = sectionIndex;
 			// Slot (index + 2) % count is the section behind the target, which is reused for the
 			// new one two sections ahead.
-			int num3 = miTargetPositionIndex % _AllowedTrackSections;
-			UnityEngine.Object.Destroy(_PathArray[(num3 + 2) % _AllowedTrackSections]);
-			GameObject gameObject = UnityEngine.Object.Instantiate(_PathPrefabArray[num2], new Vector3(0f, 0f, _PathObjectSize) * (float)(miTargetPositionIndex + 2), _PathPrefabArray[num2].transform.rotation) as GameObject;
+			int slot = miTargetPositionIndex % _AllowedTrackSections;
+			UnityEngine.Object.Destroy(_PathArray[(slot + 2) % _AllowedTrackSections]);
+			GameObject section = UnityEngine.Object.Instantiate(_PathPrefabArray[roadType], new Vector3(0f, 0f, _PathObjectSize) * (miTargetPositionIndex + 2), _PathPrefabArray[roadType].transform.rotation) as GameObject;
 
-			MaterialBatching matbatch = gameObject.GetComponent<MaterialBatching>();
+			MaterialBatching matbatch = section.GetComponent<MaterialBatching>();
 			
 			if (matbatch != null)
 			{
 				matbatch._SharedMaterial = _SharedMaterial;
 			}
-			_PathArray[(num3 + 2) % _AllowedTrackSections] = gameObject;
+			_PathArray[(slot + 2) % _AllowedTrackSections] = section;
 		}
 	}
 }
