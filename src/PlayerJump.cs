@@ -35,11 +35,11 @@ public class PlayerJump : MonoBehaviour
 				mfAngle = 0f;
 				doJump = false;
 			} else {
-				int num = 1;
-				float num2 = Mathf.Sin(mfAngle);
+				int direction = 1;
+				float sine = Mathf.Sin(mfAngle);
 				// Per-frame steps are not scaled by deltaTime, so jump height depends on the frame
 				// rate.
-				_TargetObjectTransform.Translate(0f, _Amplitude * num2 * (float)num, 0f);
+				_TargetObjectTransform.Translate(0f, _Amplitude * sine * direction, 0f);
 				mfAngle += 1f * mfRate * Time.deltaTime;
 			}
 		}
