@@ -88,8 +88,8 @@ public class CameraScr : MonoBehaviour
 			// Following a target replaces the forward translation entirely.
 			if(_TargetTransform != null)
 			{
-				Vector3 vec = _TargetTransform.position;
-				gameObject.transform.position = new Vector3(vec.x + _Offset.x,vec.y + _Offset.y,vec.z + _Offset.z);
+				Vector3 targetPos = _TargetTransform.position;
+				gameObject.transform.position = new Vector3(targetPos.x + _Offset.x,targetPos.y + _Offset.y,targetPos.z + _Offset.z);
 			}
 			else
 			{
@@ -102,23 +102,23 @@ public class CameraScr : MonoBehaviour
 	}
 	
 	void cameraCorrection(){
-		Vector3 vec3 = gameObject.transform.position;
+		Vector3 currentPos = gameObject.transform.position;
 		if(gameObject.transform.position.y != 1.53f)
 		{
 			// Height is pinned to 1.53 every frame.
-			vec3.y = 1.53f;
-			gameObject.transform.position = vec3;
+			currentPos.y = 1.53f;
+			gameObject.transform.position = currentPos;
 		}
 		// Overshoot past ±4.5 is pulled back; at 50 fps the whole overshoot goes in one frame,
 		// e.g. x = 5 moves by -0.5.
-		if(vec3.x > 4.5f)
+		if(currentPos.x > 4.5f)
 		{
-			cameraSideSpeed.x = 4.5f - vec3.x;
+			cameraSideSpeed.x = 4.5f - currentPos.x;
 			gameObject.transform.Translate( cameraSideSpeed * Time.deltaTime*mfTargetFrameRate);
 		}
-		else if(vec3.x < -4.5f)
+		else if(currentPos.x < -4.5f)
 		{
-			cameraSideSpeed.x = -4.5f - vec3.x;
+			cameraSideSpeed.x = -4.5f - currentPos.x;
 			gameObject.transform.Translate( cameraSideSpeed * Time.deltaTime*mfTargetFrameRate);
 		}
 		
