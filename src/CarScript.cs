@@ -28,8 +28,8 @@ public class CarScript : MonoBehaviour {
 	private GameObject _carObject;
 	 
 	//effect Var
-	 Vector3 vecOrgin;
-	 float pTime;
+	 Vector3 mvBallStart;
+	 float mfBallTime;
 	// Use this for initialization
 	void Start () {
 		mvRotation = gameObject.transform.eulerAngles;
@@ -85,21 +85,21 @@ public class CarScript : MonoBehaviour {
 	void MoveQuad()
 	{
 		// With step 0.02 the energy ball reaches the bar in 50 frames.
-		pTime += mfSpeed;
-		if(pTime >= 1)
+		mfBallTime += mfSpeed;
+		if(mfBallTime >= 1)
 		{
 			isMoving = false;
-			pTime = 1;
+			mfBallTime = 1;
 			_MovingQuad.transform.position = new Vector3(.4f,.4f,.4f);
 			_MovingQuad.SetActive(false);
 		}
 		
 		//assign current position to quad/energyball
 		
-		Vector3 lVec = ConstantMove(vecOrgin, _LifeProgress.vecEnd, pTime);
+		Vector3 lBallPos = ConstantMove(mvBallStart, _LifeProgress.vecEnd, mfBallTime);
 		// The curve scales the height of the path, giving the ball an arc.
-		lVec.y *=  _EffectCurveY.Evaluate(pTime);
-		_MovingQuad.transform.position = lVec;
+		lBallPos.y *=  _EffectCurveY.Evaluate(mfBallTime);
+		_MovingQuad.transform.position = lBallPos;
 		
 		
 	}
@@ -133,14 +133,14 @@ public class CarScript : MonoBehaviour {
 			pCollider.gameObject.tag == "bonus") {
 			pCollider.gameObject.renderer.enabled = false;
 			if(_ScoreManager != null && _iLife > 0) {
-						pTime = 0;
+						mfBallTime = 0;
 					_MovingQuad.transform.position = pCollider.gameObject.transform.position;
 						pCollider.enabled = false;
 					_MovingQuad.SetActive(true);
 					// Bonus points grow with difficulty: 50 on the first level, 100 on the second.
 					int lScore = 50*(miDifficulty+1);
 					_ScoreManager.addScore(lScore);
-					vecOrgin = Camera.main.WorldToViewportPoint(transform.position);
+					mvBallStart = Camera.main.WorldToViewportPoint(transform.position);
 					isMoving = true;
 					// Each bonus refills a quarter of the bar; at full life the bar is just topped
 					// up to 1.
