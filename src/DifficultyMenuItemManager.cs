@@ -15,9 +15,9 @@ public class DifficultyMenuItemManager : GUIItemsManager
 
 	private void Awake ()
 	{
-        // The int overload of Random.Range excludes its max, so num is always 1 to 4.
-        int num = Random.Range(1, 5);
-        switch (num)
+        // The int overload of Random.Range excludes its max, so tip is always 1 to 4.
+        int tip = Random.Range(1, 5);
+        switch (tip)
         {
             case 1:
                 this._TextObject.text = "All Points Are\nMultiplied By the\nSelected Difficulty";
