@@ -11,17 +11,17 @@ public class InvalidPopUpItemManager : GUIItemsManager
     private void Start()
     {
         this.Init();
-        float num = 0f;
+        float duration = 0f;
         if (this._Text != null)
         {
             // A missing duration counts as 0, so it gets the "too short" message.
             if (PlayerPrefs.HasKey("MusicDuration"))
             {
-                num = PlayerPrefs.GetFloat("MusicDuration");
+                duration = PlayerPrefs.GetFloat("MusicDuration");
             }
             // 90 seconds is the least a track may run. For example, a 75-second track shows the
             // duration message.
-            if (num < 90f)
+            if (duration < 90f)
             {
                 this._Text.guiText.text = "The Duration of the track\nis less than 90 seconds.\nPlease Select another Track";
             }
