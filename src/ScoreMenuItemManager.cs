@@ -15,24 +15,23 @@ public class ScoreMenuItemManager : GUIItemsManager
         this.Init();
         // This is the longest name shown, counting the "n. " prefix. For example, a 35-character
         // line keeps its first 30 characters plus "..." for 33 in all.
-        int num = 30;
+        int maxLength = 30;
         // _TrackScore must have at least as many entries as _TrackNames, since both are indexed by
         // i.
         for (int i = 0; i < this._TrackNames.Length; i++)
         {
-            string str = PlayerPrefs.GetString("HighScoreTrack_" + (i + 1));
-            str = (string.Empty + (i + 1) + ". ") + str;
-            int @int = PlayerPrefs.GetInt("HighScoreValue_" + (i + 1));
-            int length = str.Length;
-            if (length > num)
+            string line = PlayerPrefs.GetString("HighScoreTrack_" + (i + 1));
+            line = (string.Empty + (i + 1) + ". ") + line;
+            int trackScore = PlayerPrefs.GetInt("HighScoreValue_" + (i + 1));
+            if (line.Length > maxLength)
             {
-                str = str.Substring(0, num) + "...";
+                line = line.Substring(0, maxLength) + "...";
             }
-            this._TrackNames[i].text = str;
+            this._TrackNames[i].text = line;
             // A missing or zero score shows an empty cell, not "0".
-            if (@int > 0)
+            if (trackScore > 0)
             {
-                this._TrackScore[i].text = string.Empty + @int;
+                this._TrackScore[i].text = string.Empty + trackScore;
             }
             else
             {
