@@ -18,11 +18,11 @@ public class StoreMenuItemManager : GUIItemsManager
         this.setTabButtonActive(0, false);
         this.setTabButtonActive(1, false);
         this.setTabButtonActive(2, true);
-        GameObject obj2 = GameObject.Find("StoreTraySelection");
-        if (obj2 != null)
+        GameObject traySelection = GameObject.Find("StoreTraySelection");
+        if (traySelection != null)
         {
             // Vehicle is the tab open on entry.
-            obj2.GetComponent<TraySelection>().selectTray(2);
+            traySelection.GetComponent<TraySelection>().selectTray(2);
         }
     }
 
@@ -41,10 +41,10 @@ public class StoreMenuItemManager : GUIItemsManager
                 this.setTabButtonActive(0, true);
                 this.setTabButtonActive(1, false);
                 this.setTabButtonActive(2, false);
-                GameObject obj2 = GameObject.Find("StoreTraySelection");
-                if (obj2 != null)
+                GameObject traySelection = GameObject.Find("StoreTraySelection");
+                if (traySelection != null)
                 {
-                    obj2.GetComponent<TraySelection>().selectTray(1);
+                    traySelection.GetComponent<TraySelection>().selectTray(1);
                 }
             }
             else if (item.name == "ThemeButton")
@@ -52,10 +52,10 @@ public class StoreMenuItemManager : GUIItemsManager
                 this.setTabButtonActive(0, false);
                 this.setTabButtonActive(1, true);
                 this.setTabButtonActive(2, false);
-                GameObject obj3 = GameObject.Find("StoreTraySelection");
-                if (obj3 != null)
+                GameObject traySelection = GameObject.Find("StoreTraySelection");
+                if (traySelection != null)
                 {
-                    obj3.GetComponent<TraySelection>().selectTray(0);
+                    traySelection.GetComponent<TraySelection>().selectTray(0);
                 }
             }
             else if (item.name == "VehicleButton")
@@ -63,10 +63,10 @@ public class StoreMenuItemManager : GUIItemsManager
                 this.setTabButtonActive(0, false);
                 this.setTabButtonActive(1, false);
                 this.setTabButtonActive(2, true);
-                GameObject obj4 = GameObject.Find("StoreTraySelection");
-                if (obj4 != null)
+                GameObject traySelection = GameObject.Find("StoreTraySelection");
+                if (traySelection != null)
                 {
-                    obj4.GetComponent<TraySelection>().selectTray(2);
+                    traySelection.GetComponent<TraySelection>().selectTray(2);
                 }
             }
         }
