@@ -19,34 +19,34 @@ public class CompletePopUpItemManager : GUIItemsManager
         // This score is kept in a field because Share sends this value, not the one read again
         // after the entry animation.
         this.score = GameObject.Find("ScoreManager").GetComponent<ScoreManager>()._Score;
-        string str = "Magnificent. You Scored";
+        string review = "Magnificent. You Scored";
         // The bands cover every int with no gaps: above 20000, 10001 to 20000, 5001 to 10000, 1001
         // to 5000, 1 to 1000, and anything else. A score of 0 or below gets "Wanna Try Again".
         if (this.score > 20000)
         {
-            str = "Magnificent. You Scored";
+            review = "Magnificent. You Scored";
         }
         else if ((this.score > 10000) && (this.score <= 20000))
         {
-            str = "That was Amazing!!! You Scored";
+            review = "That was Amazing!!! You Scored";
         }
         else if ((this.score > 5000) && (this.score <= 10000))
         {
-            str = "That was Good. You Scored";
+            review = "That was Good. You Scored";
         }
-        else if ((this.score > 0x3e8) && (this.score <= 0x1388))
+        else if ((this.score > 1000) && (this.score <= 5000))
         {
-            str = "Almost There Try Again. You Scored";
+            review = "Almost There Try Again. You Scored";
         }
-        else if ((this.score > 0) && (this.score <= 0x3e8))
+        else if ((this.score > 0) && (this.score <= 1000))
         {
-            str = "Can Do Better Than That. You Scored";
+            review = "Can Do Better Than That. You Scored";
         }
         else
         {
-            str = "Wanna Try Again. You Scored";
+            review = "Wanna Try Again. You Scored";
         }
-        this._ReviewText.text = str;
+        this._ReviewText.text = review;
         this._ScoreValue.text = string.Empty + this.score;
         this._SongName.text = GameObject.Find("Equalizer").GetComponent<Equalizer>()._TextObject.GetComponent<TextMesh>().text;
         // A missing key reads as 0, so the rating prompt fires on the first completed game. The
@@ -76,34 +76,34 @@ public class CompletePopUpItemManager : GUIItemsManager
     {
         // The score is read again here into a local, so the text reflects the score at the moment
         // the animation finishes. The field used by Share keeps the Start value.
-        int score = GameObject.Find("ScoreManager").GetComponent<ScoreManager>()._Score;
-        string str = "Magnificent. You Scored";
-        if (score > 20000)
+        int currentScore = GameObject.Find("ScoreManager").GetComponent<ScoreManager>()._Score;
+        string review = "Magnificent. You Scored";
+        if (currentScore > 20000)
         {
-            str = "Magnificent. You Scored";
+            review = "Magnificent. You Scored";
         }
-        else if ((score > 10000) && (score <= 20000))
+        else if ((currentScore > 10000) && (currentScore <= 20000))
         {
-            str = "That was Amazing!!! You Scored";
+            review = "That was Amazing!!! You Scored";
         }
-        else if ((score > 5000) && (score <= 10000))
+        else if ((currentScore > 5000) && (currentScore <= 10000))
         {
-            str = "That was Good. You Scored";
+            review = "That was Good. You Scored";
         }
-        else if ((score > 0x3e8) && (score <= 0x1388))
+        else if ((currentScore > 1000) && (currentScore <= 5000))
         {
-            str = "Almost There Try Again. You Scored";
+            review = "Almost There Try Again. You Scored";
         }
-        else if ((score > 0) && (score <= 0x3e8))
+        else if ((currentScore > 0) && (currentScore <= 1000))
         {
-            str = "Can Do Better Than That. You Scored";
+            review = "Can Do Better Than That. You Scored";
         }
         else
         {
-            str = "Wanna Try Again. You Scored";
+            review = "Wanna Try Again. You Scored";
         }
-        this._ReviewText.text = str;
-        this._ScoreValue.text = string.Empty + score;
+        this._ReviewText.text = review;
+        this._ScoreValue.text = string.Empty + currentScore;
         this._SongName.text = GameObject.Find("Equalizer").GetComponent<Equalizer>()._TextObject.GetComponent<TextMesh>().text;
 
         // The per-track save happens only here, so the score is stored once the pop-up has fully
