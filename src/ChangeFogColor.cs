@@ -114,10 +114,10 @@ public class ChangeFogColor : MonoBehaviour {
 		
 		// Position along the straight line from start to destination; completion 0.5 gives the
 		// midpoint colour.
-		float mfTempDistanceMag = mfDistanceMagnitude * mfMagnitudeDisplacement;
+		float lDistance = mfDistanceMagnitude * mfMagnitudeDisplacement;
 		
-		tVec.Set(mvNormalized.x * mfTempDistanceMag, mvNormalized.y * mfTempDistanceMag, mvNormalized.z * mfTempDistanceMag,
-			mvNormalized.w * mfTempDistanceMag);
+		tVec.Set(mvNormalized.x * lDistance, mvNormalized.y * lDistance, mvNormalized.z * lDistance,
+			mvNormalized.w * lDistance);
 		
 		tVec.Set(_StartColor.x + tVec.x, _StartColor.y + tVec.y, _StartColor.z + tVec.z, _StartColor.w + tVec.w);
 		
