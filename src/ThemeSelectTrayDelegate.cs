@@ -16,7 +16,7 @@ public class ThemeSelectTrayDelegate : MonoBehaviour {
 		if (PlayerPrefs.HasKey("ThemeSelected")) {
 
 			miThemeSelected = PlayerPrefs.GetInt("ThemeSelected");
-			float angle = (360.0f / _selectArray.Length) * (float)miThemeSelected;
+			float angle = (360.0f / _selectArray.Length) * miThemeSelected;
 			transform.gameObject.transform.eulerAngles = new Vector3(0.0f,angle,0.0f);
 
 		} else{
@@ -36,7 +36,7 @@ public class ThemeSelectTrayDelegate : MonoBehaviour {
 		if (PlayerPrefs.HasKey("ThemeSelected")) {
 			
 			miThemeSelected = PlayerPrefs.GetInt("ThemeSelected");
-			float angle = (360.0f / _selectArray.Length) * (float)miThemeSelected;
+			float angle = (360.0f / _selectArray.Length) * miThemeSelected;
 			transform.gameObject.transform.eulerAngles = new Vector3(0.0f,angle,0.0f);
 			setSelectedAs(miThemeSelected);
 			
