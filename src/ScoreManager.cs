@@ -68,30 +68,30 @@ public class ScoreManager : MonoBehaviour {
 		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Score, lTempScore, null);
 		string lSongName = _Equalizer.GetSongName();
 		
-		int test = 11;
+		int lRank = 11;
 		bool found = false;
 		// Slots 1 to 10 are ordered best first; the first slot whose score this beats or ties is
 		// where it goes.
 		for( int i = 1; i <= 10; ++i ) {
-			int s = PlayerPrefs.GetInt("HighScoreValue_"+i);
-			if( lScore >= s && !found ) {
+			int lSlotScore = PlayerPrefs.GetInt("HighScoreValue_"+i);
+			if( lScore >= lSlotScore && !found ) {
 				found = true;
-				test = i;
+				lRank = i;
 				break;
 			}
 		}
 		
-		if(found && test <= 10) {
+		if(found && lRank <= 10) {
 			// Shift lower entries down one slot from the bottom up so none is overwritten before
 			// it moves; slot 10 drops off.
-			for(int i = 10; i > test; i--) {
-				string temp = PlayerPrefs.GetString("HighScoreTrack_"+(i-1));
-				int score = PlayerPrefs.GetInt("HighScoreValue_"+(i-1));
-				PlayerPrefs.SetString("HighScoreTrack_"+i, temp);
-				PlayerPrefs.SetInt("HighScoreValue_"+i, score);
+			for(int i = 10; i > lRank; i--) {
+				string lMovedTrack = PlayerPrefs.GetString("HighScoreTrack_"+(i-1));
+				int lMovedScore = PlayerPrefs.GetInt("HighScoreValue_"+(i-1));
+				PlayerPrefs.SetString("HighScoreTrack_"+i, lMovedTrack);
+				PlayerPrefs.SetInt("HighScoreValue_"+i, lMovedScore);
 			}
-			PlayerPrefs.SetString("HighScoreTrack_"+test, lSongName);
-			PlayerPrefs.SetInt("HighScoreValue_"+test, lScore);
+			PlayerPrefs.SetString("HighScoreTrack_"+lRank, lSongName);
+			PlayerPrefs.SetInt("HighScoreValue_"+lRank, lScore);
 			PlayerPrefs.Save();
 		}
 			
