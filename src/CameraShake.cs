@@ -32,14 +32,13 @@ public class CameraShake : MonoBehaviour
          	shakeTemp.x = UnityEngine.Random.Range (-ShakeIntensity, ShakeIntensity)*10;
 		 	shakeTemp.y = shakeTemp.x;
 		 	shakeTemp.z = shakeTemp.x;
-            Vector3 v3 = shakeTemp;
-			transform.eulerAngles = OriginalRot + v3;
+			transform.eulerAngles = OriginalRot + shakeTemp;
 			
 			for(int i=0; i<_OtherObjects.Length; ++i)
 			{
 				// Sets world rotation outright rather than adding to it; it is reset to zero when
 				// the shake ends.
-				_OtherObjects[i].transform.eulerAngles = v3*3.5f;
+				_OtherObjects[i].transform.eulerAngles = shakeTemp*3.5f;
 			}
 		 	
             ShakeIntensity -= ShakeDecay;
