@@ -43,11 +43,11 @@ public class WobbleEffect : MonoBehaviour {
 			onActionComplete();
 		}
 		else if(mfDistanceMagnitude > 0) {
-			float mfTempDistanceMag = mfDistanceMagnitude * mfMagnitudeDisplacement;
+			float lDistance = mfDistanceMagnitude * mfMagnitudeDisplacement;
 			
 			tTempVec.Set(mvNormalized.x, mvNormalized.y, mvNormalized.z);
 			
-			tTempVec.Set(tTempVec.x * mfTempDistanceMag, tTempVec.y * mfTempDistanceMag, tTempVec.z * mfTempDistanceMag);
+			tTempVec.Set(tTempVec.x * lDistance, tTempVec.y * lDistance, tTempVec.z * lDistance);
 			
 			tTempVec.Set(tTempVec.x + mvStartRot.x + _RotationOffset.x, tTempVec.y + mvStartRot.y + _RotationOffset.y, tTempVec.z + mvStartRot.z + _RotationOffset.z);
 			
