@@ -75,7 +75,7 @@ public class Equalizer : MonoBehaviour
 		base.gameObject.GetComponent<SpectrumAnalyzer>().delegateFunction = spectrumReturned;
 		// Only a stored value of exactly 1 selects the library track; a missing key reads as 0 and
 		// plays the default clip.
-		_PlayFromLibrary = ((UnityEngine.PlayerPrefs.GetInt("PlayFromLibrary") != 1) ? false : true);
+		_PlayFromLibrary = UnityEngine.PlayerPrefs.GetInt("PlayFromLibrary") == 1;
 
 		if (_PlayFromLibrary)
 		{
