@@ -163,7 +163,7 @@ public class BannerManager : MonoBehaviour
 		}
 		_ObstacleArray[miIndex] = obstacle;
 		miIndex++;
-		miIndex %= 30;
+		miIndex %= _ObstacleArray.Length;
 	}
 	
 	private void createBonusInLane(int lane, float offset, bool reversedHorizontal, bool reversedVertical)
@@ -182,7 +182,7 @@ public class BannerManager : MonoBehaviour
 		}
 		_ObstacleArray[miIndex] = bonus;
 		miIndex++;
-		miIndex %= 30;
+		miIndex %= _ObstacleArray.Length;
 	}
 	
 	/// <summary>

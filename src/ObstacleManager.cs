@@ -169,10 +169,10 @@ public class ObstacleManager : MonoBehaviour
 			_ObstacleArray[miIndex] = obstacle;
 			miIndex++;
 			// Marks the buffer full once every slot has held an object.
-			if (miIndex >= 30 && !arrayFilled) {
+			if (miIndex >= _ObstacleArray.Length && !arrayFilled) {
 				arrayFilled = true;
 			}
-			miIndex %= 30;
+			miIndex %= _ObstacleArray.Length;
 		} else {
 			createBonusInLane(lane, offset, reversedHorizontal, reversedVertical);
 		}
@@ -193,10 +193,10 @@ public class ObstacleManager : MonoBehaviour
 		}
 		_ObstacleArray[miIndex] = bonus;
 		miIndex++;
-		if (miIndex >= 30 && !arrayFilled) {
+		if (miIndex >= _ObstacleArray.Length && !arrayFilled) {
 			arrayFilled = true;
 		}
-		miIndex %= 30;
+		miIndex %= _ObstacleArray.Length;
 	}
 	
 	private void createShieldInLane(int lane, float offset, bool reversedHorizontal, bool reversedVertical)
@@ -214,7 +214,7 @@ public class ObstacleManager : MonoBehaviour
 		}
 		_ObstacleArray[miIndex] = shield;
 		miIndex++;
-		miIndex %= 30;
+		miIndex %= _ObstacleArray.Length;
 	}
 	
 	/// <summary>
